@@ -792,7 +792,7 @@ namespace DatabarStreamCS
 					stream = new MemoryStream();
 
 					System.Drawing.Bitmap barcode;
-					barcode =  new System.Drawing.Bitmap(DatabarBarcode1.GetBitmapImageForBinaryStream());
+					barcode =  (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
 					Response.ContentType ="image/bmp";
 					barcode.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
@@ -849,7 +849,7 @@ namespace DatabarStreamCS
 					stream = new MemoryStream();
 
 					System.Drawing.Bitmap barcode;
-					barcode = new System.Drawing.Bitmap(DatabarBarcode1.GetBitmapImageForBinaryStream());
+					barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
 					Response.ContentType ="image/bmp";
 					barcode.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
