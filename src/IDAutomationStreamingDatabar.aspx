@@ -1,0 +1,1 @@
+<%@ Page language="c#" Inherits="DatabarStreamCS.IDAutomationStreamingDatabar" AutoEventWireup="false" %><%@ Register TagPrefix="cc1" Namespace="IDAutomation.DatabarServerControl" Assembly="DatabarServerControl" %><cc1:DatabarBarcode id="DatabarBarcode1" runat="server" Visible="False"></cc1:DatabarBarcode>
