@@ -142,16 +142,18 @@ fetch composite 'S=DATABAR&D=0123456789012&CD=(21)ABC123' > /dev/null
 check "CD is taller" [ "$(height composite)" -gt "$(height databar)" ]
 check "CD decodes" [ "$(decode composite)" = DataBar:0101234567890128 ]
 
-# the text line: shown by default, its margin, font size and colour
+# the text line: shown by default, its margin, font, size and colour
 fetch notext 'ST=N&TM=0' > /dev/null
 fetch shown 'TM=0&EM=0' > /dev/null
 fetch em 'TM=0&EM=1&IR=254' > /dev/null
 fetch em0 'TM=0&EM=0&IR=254' > /dev/null
 fetch fs 'TM=0&EM=0&FS=20' > /dev/null
 fetch fc 'FC=Blue' > /dev/null
+fetch font 'F=DejaVu%20Serif' > /dev/null
 check "the text is shown by default" [ "$(height shown)" -gt "$(height notext)" ]
 check "EM=1 adds 1 cm" [ "$(height em)" = $(( $(height em0) + 100 )) ]
 check "FS=20 is taller" [ "$(height fs)" -gt "$(height shown)" ]
+check "F changes the font" eval '! same font default'
 check "FC=Blue draws blue text" eval 'convert "$T/fc" -format %c histogram:info:- | grep -qE "\(0,0,2[0-9][0-9]\)"'
 
 # what the text says: the DataBar GTIN with its check digit, AIs, the linkage flag, grouping
