@@ -129,7 +129,7 @@ namespace IDAutomation.DatabarServerControl
 			{
 				string primary = data;
 				//zint's EAN composite computes the check digit itself
-				if(compositeType == "130" && (digits.Length == 8 || digits.Length == 13))
+				if(type == "14")
 				{
 					primary = digits.Substring(0, digits.Length - 1);
 				}
