@@ -781,7 +781,7 @@ namespace DatabarStreamCS
 					System.Drawing.Bitmap barcode;
 					barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
-					barcode.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Jpeg);
+					barcode.Save(Response.OutputStream, System.Array.Find(codecs, delegate(System.Drawing.Imaging.ImageCodecInfo codec) { return codec.MimeType == "image/jpeg"; }), encoderParameters);
 				}
 				else if(FORMAT.Equals("1bmp") || FORMAT.Equals("1BMP"))
 				{	
@@ -838,7 +838,7 @@ namespace DatabarStreamCS
 					System.Drawing.Bitmap barcode;
 					barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
-					barcode.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Jpeg);
+					barcode.Save(Response.OutputStream, System.Array.Find(codecs2, delegate(System.Drawing.Imaging.ImageCodecInfo codec) { return codec.MimeType == "image/jpeg"; }), encoderParameters);
 				}
 				else if(FORMAT.Equals("1bmp") || FORMAT.Equals("1BMP"))
 				{
