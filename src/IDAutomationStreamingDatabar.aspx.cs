@@ -782,6 +782,7 @@ namespace DatabarStreamCS
 					barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
 					barcode.Save(Response.OutputStream, System.Array.Find(codecs, delegate(System.Drawing.Imaging.ImageCodecInfo codec) { return codec.MimeType == "image/jpeg"; }), encoderParameters);
+					barcode.Dispose();
 				}
 				else if(FORMAT.Equals("1bmp") || FORMAT.Equals("1BMP"))
 				{	
@@ -797,6 +798,8 @@ namespace DatabarStreamCS
 					Response.ContentType ="image/bmp";
 					barcode.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
 					stream.WriteTo(Response.OutputStream);
+					stream.Dispose();
+					barcode.Dispose();
 				}
 				else
 				{
@@ -807,6 +810,7 @@ namespace DatabarStreamCS
 					barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
 					barcode.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Gif);
+					barcode.Dispose();
 				}
 			}
 			//Determine the file format
@@ -839,6 +843,7 @@ namespace DatabarStreamCS
 					barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
 					barcode.Save(Response.OutputStream, System.Array.Find(codecs2, delegate(System.Drawing.Imaging.ImageCodecInfo codec) { return codec.MimeType == "image/jpeg"; }), encoderParameters);
+					barcode.Dispose();
 				}
 				else if(FORMAT.Equals("1bmp") || FORMAT.Equals("1BMP"))
 				{
@@ -854,6 +859,8 @@ namespace DatabarStreamCS
 					Response.ContentType ="image/bmp";
 					barcode.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
 					stream.WriteTo(Response.OutputStream);
+					stream.Dispose();
+					barcode.Dispose();
 				}
 				else
 				{
@@ -865,6 +872,7 @@ namespace DatabarStreamCS
 					barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
 					barcode.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Gif);
+					barcode.Dispose();
 				}
 			}
 			else //if no file format is given then by hte default is GIF
@@ -877,6 +885,7 @@ namespace DatabarStreamCS
 				System.Drawing.Bitmap barcode;
 				barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 				barcode.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Gif);
+				barcode.Dispose();
 			}
 		}
 
