@@ -141,7 +141,7 @@ namespace DatabarStreamCS
 			if(Request.Params.Get("SG") != "" && Request.Params.Get("SG") != null)
 			{
 				int SG;
-				SG = System.Convert.ToInt32(Request.Params.Get("SG"));
+				System.Int32.TryParse(Request.Params.Get("SG"), out SG);
 				switch(SG)
 				{
 					case 2: DatabarBarcode1.ExpandedStackedSegments = 2 ; break;
@@ -558,44 +558,80 @@ namespace DatabarStreamCS
 			{
 				string CD;
 				CD = Request.Params.Get("CFS");
-				DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
-				DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+				try
+				{
+					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
+					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+				}
+				catch
+				{
+				}
 			}
 			//Get Camption Size
 			if(Request.Params.Get("CaptionFontSize") != "" && Request.Params.Get("CaptionFontSize") != null)
 			{
 				string CD;
 				CD = Request.Params.Get("CaptionFontSize");
-				DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
-				DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+				try
+				{
+					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
+					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+				}
+				catch
+				{
+				}
 			}
 			//Get Camption Size
 			if(Request.Params.Get("CTS") != "" && Request.Params.Get("CTS") != null)
 			{
 				string CD;
 				CD = Request.Params.Get("CTS");
-				DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
+				try
+				{
+					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
+				}
+				catch
+				{
+				}
 			}
 			//Get Camption Size
 			if(Request.Params.Get("CaptionTopSize") != "" && Request.Params.Get("CaptionTopSize") != null)
 			{
 				string CD;
 				CD = Request.Params.Get("CaptionTopSize");
-				DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
+				try
+				{
+					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
+				}
+				catch
+				{
+				}
 			}
 			//Get Camption Size
 			if(Request.Params.Get("CBS") != "" && Request.Params.Get("CBS") != null)
 			{
 				string CD;
 				CD = Request.Params.Get("CBS");
-				DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+				try
+				{
+					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+				}
+				catch
+				{
+				}
 			}
 			//Get Camption Size
 			if(Request.Params.Get("CaptionBottomSize") != "" && Request.Params.Get("CaptionBottomSize") != null)
 			{
 				string CD;
 				CD = Request.Params.Get("CaptionBottomSize");
-				DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+				try
+				{
+					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+				}
+				catch
+				{
+				}
 			}
 			//determine the alignment of the text above the barcode
 			if(Request.Params.Get("CTA") != "" && Request.Params.Get("CTA") != null)
