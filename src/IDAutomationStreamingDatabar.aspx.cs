@@ -556,12 +556,12 @@ namespace DatabarStreamCS
 			//Get Camption Size
 			if(Request.Params.Get("CFS") != "" && Request.Params.Get("CFS") != null)
 			{
-				string CD;
-				CD = Request.Params.Get("CFS");
+				string CaptionSize;
+				CaptionSize = Request.Params.Get("CFS");
 				try
 				{
-					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
-					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CaptionSize));
+					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CaptionSize));
 				}
 				catch
 				{
@@ -570,12 +570,12 @@ namespace DatabarStreamCS
 			//Get Camption Size
 			if(Request.Params.Get("CaptionFontSize") != "" && Request.Params.Get("CaptionFontSize") != null)
 			{
-				string CD;
-				CD = Request.Params.Get("CaptionFontSize");
+				string CaptionSize;
+				CaptionSize = Request.Params.Get("CaptionFontSize");
 				try
 				{
-					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
-					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CaptionSize));
+					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CaptionSize));
 				}
 				catch
 				{
@@ -584,11 +584,11 @@ namespace DatabarStreamCS
 			//Get Camption Size
 			if(Request.Params.Get("CTS") != "" && Request.Params.Get("CTS") != null)
 			{
-				string CD;
-				CD = Request.Params.Get("CTS");
+				string CaptionSize;
+				CaptionSize = Request.Params.Get("CTS");
 				try
 				{
-					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
+					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CaptionSize));
 				}
 				catch
 				{
@@ -597,11 +597,11 @@ namespace DatabarStreamCS
 			//Get Camption Size
 			if(Request.Params.Get("CaptionTopSize") != "" && Request.Params.Get("CaptionTopSize") != null)
 			{
-				string CD;
-				CD = Request.Params.Get("CaptionTopSize");
+				string CaptionSize;
+				CaptionSize = Request.Params.Get("CaptionTopSize");
 				try
 				{
-					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CD));
+					DatabarBarcode1.CaptionFontAbove = new System.Drawing.Font(DatabarBarcode1.CaptionFontAbove.Name, System.Convert.ToSingle(CaptionSize));
 				}
 				catch
 				{
@@ -610,11 +610,11 @@ namespace DatabarStreamCS
 			//Get Camption Size
 			if(Request.Params.Get("CBS") != "" && Request.Params.Get("CBS") != null)
 			{
-				string CD;
-				CD = Request.Params.Get("CBS");
+				string CaptionSize;
+				CaptionSize = Request.Params.Get("CBS");
 				try
 				{
-					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CaptionSize));
 				}
 				catch
 				{
@@ -623,11 +623,11 @@ namespace DatabarStreamCS
 			//Get Camption Size
 			if(Request.Params.Get("CaptionBottomSize") != "" && Request.Params.Get("CaptionBottomSize") != null)
 			{
-				string CD;
-				CD = Request.Params.Get("CaptionBottomSize");
+				string CaptionSize;
+				CaptionSize = Request.Params.Get("CaptionBottomSize");
 				try
 				{
-					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CD));
+					DatabarBarcode1.CaptionFontBelow = new System.Drawing.Font(DatabarBarcode1.CaptionFontBelow.Name, System.Convert.ToSingle(CaptionSize));
 				}
 				catch
 				{
