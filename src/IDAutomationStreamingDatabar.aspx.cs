@@ -861,8 +861,8 @@ namespace DatabarStreamCS
 					DatabarBarcode1.OneBitPerPixelImage = false;
 
 					//This will force a Jpeg output file			
-					System.Drawing.Imaging.ImageCodecInfo[] codecs2;
-					codecs2 = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
+					System.Drawing.Imaging.ImageCodecInfo[] codecs;
+					codecs = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
 
 					//Image Quality
 					System.Drawing.Imaging.EncoderParameters encoderParameters;
@@ -878,7 +878,7 @@ namespace DatabarStreamCS
 					System.Drawing.Bitmap barcode;
 					barcode = (System.Drawing.Bitmap)DatabarBarcode1.GetBitmapImageForBinaryStream();
 
-					barcode.Save(Response.OutputStream, System.Array.Find(codecs2, delegate(System.Drawing.Imaging.ImageCodecInfo codec) { return codec.MimeType == "image/jpeg"; }), encoderParameters);
+					barcode.Save(Response.OutputStream, System.Array.Find(codecs, delegate(System.Drawing.Imaging.ImageCodecInfo codec) { return codec.MimeType == "image/jpeg"; }), encoderParameters);
 					barcode.Dispose();
 				}
 				else if(FORMAT.Equals("1bmp") || FORMAT.Equals("1BMP"))
